@@ -8,6 +8,11 @@ namespace Snopy.GFX.Scene
 	/// </summary>
 	public abstract class SceneObject
 	{
+		/// <summary>
+		/// How far past a solid's surface PushOut puts a point, so the cloth lies on it, not in it.
+		/// </summary>
+		protected const float Skin = 0.01f;
+
 		private Float3 position;
 
 		protected SceneObject(Float3 position)

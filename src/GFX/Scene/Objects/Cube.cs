@@ -39,11 +39,12 @@ namespace Snopy.GFX.Scene.Objects
 
 		public override bool PushOut(ref Float3 p)
 		{
+			float h = edge / 2 + Skin;
 			float[] d = { p.X - Position.X, p.Y - Position.Y, p.Z - Position.Z };
 			int axis = 0;
 			for (int i = 0; i < 3; i++)
 			{
-				if (Math.Abs(d[i]) >= edge / 2)
+				if (Math.Abs(d[i]) >= h)
 				{
 					return false;
 				}
@@ -53,7 +54,7 @@ namespace Snopy.GFX.Scene.Objects
 				}
 			}
 			// Out through the nearest face.
-			d[axis] = d[axis] < 0 ? -edge / 2 : edge / 2;
+			d[axis] = d[axis] < 0 ? -h : h;
 			p = Position + new Float3(d[0], d[1], d[2]);
 			return true;
 		}

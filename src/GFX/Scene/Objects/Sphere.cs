@@ -46,11 +46,11 @@ namespace Snopy.GFX.Scene.Objects
 		public override bool PushOut(ref Float3 p)
 		{
 			Float3 d = p - Position;
-			if (d.Length >= radius)
+			if (d.Length >= radius + Skin)
 			{
 				return false;
 			}
-			p = Position + d.Normalized() * radius;
+			p = Position + d.Normalized() * (radius + Skin);
 			return true;
 		}
 
