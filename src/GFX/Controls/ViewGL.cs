@@ -151,16 +151,16 @@ namespace Snopy.GFX.Controls
 		}
 
 		/// <summary>
-		/// The nearest object of the given type that the ray hits, or null.
+		/// The nearest object of the given type that the ray hits, or null; best is its distance.
 		/// </summary>
-		private SceneObject Pick(Type type, Float3 origin, Float3 dir)
+		private SceneObject Pick(Type type, Float3 origin, Float3 dir, out float best)
 		{
 			SceneObject nearest = null;
-			float best = float.MaxValue;
+			best = float.MaxValue;
 			foreach (SceneObject o in scene.Objects)
 			{
-				float t = o.HitTest(origin, dir);
-				if (type.IsInstanceOfType(o) && t >= 0 && t < best)
+				float t = type.IsInstanceOfType(o) ? o.HitTest(origin, dir) : -1;
+				if (t >= 0 && t < best)
 				{
 					best = t;
 					nearest = o;
@@ -198,16 +198,16 @@ namespace Snopy.GFX.Controls
 			}
 			Float3 origin, dir;
 			MouseRay(e.Location, out origin, out dir);
-			SceneObject hit = Pick(typeof(SceneObject), origin, dir);
-			Cloth cloth = (Cloth)Pick(typeof(Cloth), origin, dir);
+			// Pin and User Force act on cloths only; the other tools on any object.
+			bool clothTool = scene.SelectedTool == MouseTool.Pin || scene.SelectedTool == MouseTool.AddForce;
+			float t;
+			SceneObject hit = Pick(clothTool ? typeof(Cloth) : typeof(SceneObject), origin, dir, out t);
+			Cloth cloth = hit as Cloth;
 			switch (scene.SelectedTool)
 			{
 				case MouseTool.Move:
 					held = hit;
-					if (hit != null)
-					{
-						heldPoint = origin + dir * hit.HitTest(origin, dir);
-					}
+					heldPoint = origin + dir * t;
 					break;
 				case MouseTool.Pin:
 					if (cloth != null)
