@@ -633,6 +633,7 @@ namespace Snopy.GUI
 		{
 			AboutBox a = new AboutBox();
 			a.ShowDialog();
+			a.Dispose();
 		}
 
 		private void menuStrip_ItemClicked(object sender, ToolStripItemClickedEventArgs e)
