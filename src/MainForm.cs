@@ -39,7 +39,7 @@ namespace Snopy.GUI
         private ToolStripButton tbAddLight;
         private ToolStripButton tbToolDelete;
         private ToolStripSeparator toolStripSeparator1;
-        private ToolStripButton toolStripButton2;
+        private ToolStripButton tbScreenShot;
 
         protected override void Dispose( bool disposing )
         {
@@ -90,7 +90,7 @@ namespace Snopy.GUI
             this.tbShowPins = new System.Windows.Forms.ToolStripButton();
             this.glView = new Snopy.GFX.Controls.ViewGL();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-            this.toolStripButton2 = new System.Windows.Forms.ToolStripButton();
+            this.tbScreenShot = new System.Windows.Forms.ToolStripButton();
             toolStripStatusLabel1 = new System.Windows.Forms.ToolStripStatusLabel();
             statusStrip = new System.Windows.Forms.StatusStrip();
             toolStripStatusLabel2 = new System.Windows.Forms.ToolStripStatusLabel();
@@ -216,7 +216,7 @@ namespace Snopy.GUI
             this.tbShowRays,
             this.tbShowPins,
             this.toolStripSeparator1,
-            this.toolStripButton2});
+            this.tbScreenShot});
             this.toolStrip1.Location = new System.Drawing.Point(0, 21);
             this.toolStrip1.Name = "toolStrip1";
             this.toolStrip1.Size = new System.Drawing.Size(600, 25);
@@ -409,15 +409,15 @@ namespace Snopy.GUI
             this.toolStripSeparator1.Name = "toolStripSeparator1";
             this.toolStripSeparator1.Size = new System.Drawing.Size(6, 25);
             // 
-            // toolStripButton2
+            // tbScreenShot
             // 
-            this.toolStripButton2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.toolStripButton2.Image = ((System.Drawing.Image)(resources.GetObject("toolStripButton2.Image")));
-            this.toolStripButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.toolStripButton2.Name = "toolStripButton2";
-            this.toolStripButton2.Size = new System.Drawing.Size(23, 22);
-            this.toolStripButton2.Text = "toolStripButton2";
-            this.toolStripButton2.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this.tbScreenShot.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.tbScreenShot.Image = ((System.Drawing.Image)(resources.GetObject("tbScreenShot.Image")));
+            this.tbScreenShot.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.tbScreenShot.Name = "tbScreenShot";
+            this.tbScreenShot.Size = new System.Drawing.Size(23, 22);
+            this.tbScreenShot.Text = "toolStripButton2";
+            this.tbScreenShot.Click += new System.EventHandler(this.tbScreenShot_Click);
             // 
             // MainForm
             // 
@@ -640,7 +640,7 @@ namespace Snopy.GUI
 		{
 		}
 
-		private void toolStripButton2_Click(object sender, System.EventArgs e)
+		private void tbScreenShot_Click(object sender, System.EventArgs e)
 		{
 			// The screenshot always goes to a fixed path and overwrites any file already there.
 			glView.TakeScreenShot ("c:\\1.bmp");	

@@ -36,7 +36,7 @@ namespace Snopy.Tests
 				FormDriver.Frames(view, 1.2);
 				fps = FormDriver.Field<ToolStripStatusLabel>(form, "lbFPSStatus").Text;
 				view.Scene.AddObject(new Cube(new Snopy.GFX.Common.Float3(), 1));
-				FormDriver.Click(form, "toolStripButton2_Click");
+				FormDriver.Click(form, "tbScreenShot_Click");
 				size = view.Size;
 			});
 			Assert.True(int.Parse(fps) > 0);
