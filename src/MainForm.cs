@@ -15,7 +15,7 @@ namespace Snopy.GUI
         private ViewGL glView;
         private ToolStripStatusLabel lbFPSStatus;
         private Timer timer;
-        private ToolStripMenuItem toolStripMenuItem1;
+        private ToolStripMenuItem fileToolStripMenuItem;
         private ToolStripMenuItem exitToolStripMenuItem;
         private ToolStrip toolStrip1;
         private ToolStripButton tbToolHang;
@@ -64,7 +64,7 @@ namespace Snopy.GUI
             Snopy.GFX.Scene.Scene scene1 = new Snopy.GFX.Scene.Scene();
             Snopy.GFX.Scene.SceneObjectList sceneObjectList1 = new Snopy.GFX.Scene.SceneObjectList();
             this.lbFPSStatus = new System.Windows.Forms.ToolStripStatusLabel();
-            this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.mnNewScene = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -139,7 +139,7 @@ namespace Snopy.GUI
             // menuStrip
             // 
             menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripMenuItem1,
+            this.fileToolStripMenuItem,
             this.helpToolStripMenuItem});
             menuStrip.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.Flow;
             menuStrip.Location = new System.Drawing.Point(0, 0);
@@ -149,14 +149,14 @@ namespace Snopy.GUI
             menuStrip.Text = "menuStrip1";
             menuStrip.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.menuStrip_ItemClicked);
             // 
-            // toolStripMenuItem1
+            // fileToolStripMenuItem
             // 
-            this.toolStripMenuItem1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnNewScene,
             this.exitToolStripMenuItem});
-            this.toolStripMenuItem1.Name = "toolStripMenuItem1";
-            this.toolStripMenuItem1.Size = new System.Drawing.Size(35, 17);
-            this.toolStripMenuItem1.Text = "&File";
+            this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
+            this.fileToolStripMenuItem.Size = new System.Drawing.Size(35, 17);
+            this.fileToolStripMenuItem.Text = "&File";
             // 
             // mnNewScene
             // 
